@@ -422,6 +422,32 @@ public class NativeToolboxAgent :  MonoBehaviour
     }
     #endregion
     
+    #region RATE IT DIALOG
+    private void act_onRateItDialogPositivePressed()
+    {
+        if( OnRateItDialogPositiveButtonClicked_Handler != null )
+        {
+            OnRateItDialogPositiveButtonClicked_Handler();
+        }
+    }
+    
+    private void act_onRateItDialogNeutralPressed()
+    {
+        if( OnRateItDialogNeutralButtonClicked_Handler != null )
+        {
+            OnRateItDialogNeutralButtonClicked_Handler();
+        }
+    }
+    
+    private void act_onRateItDialogNegativePressed()
+    {
+        if( OnRateItDialogNegativeButtonClicked_Handler != null )
+        {
+            OnRateItDialogNegativeButtonClicked_Handler();
+        }
+    }
+    #endregion
+    
     #region TEXT INPUT
     private void act_onTextInputDialogOkPressed(string result)
     {
