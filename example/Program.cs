@@ -62,7 +62,6 @@ public static class Program {
 				+ " " + parameter.Name + (parameter.IsOptional ? " (optional)" : ""))));
 		}
 		object[] values = parameters.Select((parameter, i) => i >= given ? parameter.DefaultValue : words[i + 1] == null ? null
-			: parameter.ParameterType.IsEnum ? Enum.Parse(parameter.ParameterType, words[i + 1])
 			: Convert.ChangeType(words[i + 1], parameter.ParameterType, CultureInfo.InvariantCulture)).ToArray();
 
 		object result = method.Invoke(null, values);
