@@ -84,8 +84,11 @@ public static class Program {
 		Console.WriteLine("event " + name + "(" + string.Join(", ", values.Select(Describe)) + ")");
 	}
 
-	// Text quoted, numbers as they are, an AudioFileInfo or VideoFileInfo by its fields.
+	// Text quoted, null as null, numbers as they are, an AudioFileInfo or VideoFileInfo by its fields.
 	private static string Describe(object value) {
+		if (value == null) {
+			return "null";
+		}
 		if (value is string) {
 			return "\"" + value + "\"";
 		}

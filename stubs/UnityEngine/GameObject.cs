@@ -11,6 +11,10 @@ namespace UnityEngine {
 			if (gameObject != null) {
 				GameObject.live.Remove(gameObject);
 			}
+			Texture2D texture = obj as Texture2D;
+			if (texture != null) {
+				texture.Release();
+			}
 		}
 
 		// There is one scene and it is never unloaded.

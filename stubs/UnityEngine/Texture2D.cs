@@ -26,5 +26,10 @@ namespace UnityEngine {
 				return png.ToArray();
 			}
 		}
+
+		// Destroy frees the pixels.
+		internal void Release() {
+			pixels.Dispose();
+		}
 	}
 }

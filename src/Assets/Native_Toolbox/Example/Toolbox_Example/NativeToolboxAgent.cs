@@ -878,6 +878,7 @@ public class NativeToolboxAgent :  MonoBehaviour
         screenShot.Apply();
         
         byte[] bytes = screenShot.EncodeToPNG();
+        Destroy(screenShot);
         return bytes;
     }
     #endregion
