@@ -788,15 +788,11 @@ public class NativeToolboxIOS {
 		/// The system identifier e.g Android, iPhone OS.
 		/// </returns>
 		public static string GetSystemId() {
-			string id = String.Empty;
-			
 			if (Application.platform != RuntimePlatform.IPhonePlayer) {
 				return "";
 			}
 			
-			id = Marshal.PtrToStringAnsi(_em_NativeToolbox_GetSystemId());
-			
-			return id;
+			return Marshal.PtrToStringAnsi(_em_NativeToolbox_GetSystemId());
 		}
 		
 		/// 
@@ -804,15 +800,11 @@ public class NativeToolboxIOS {
 		/// The device identifier.
 		/// </returns>
 		public static string GetDeviceId() {
-			string id = String.Empty;
-			
 			if (Application.platform != RuntimePlatform.IPhonePlayer) {
 				return "";
 			}
 			
-			id = Marshal.PtrToStringAnsi(_em_NativeToolbox_GetDeviceId());
-			
-			return id;
+			return Marshal.PtrToStringAnsi(_em_NativeToolbox_GetDeviceId());
 		}
 		
 		/// 
@@ -820,15 +812,11 @@ public class NativeToolboxIOS {
 		/// The sim serial number.
 		/// </returns>
 		public static string GetSimSerialNumber() {
-			string simSerialNumber = String.Empty;
-			
 			if (Application.platform != RuntimePlatform.IPhonePlayer) {
 				return "";
 			}
 			
-			simSerialNumber = Marshal.PtrToStringAnsi(_em_NativeToolbox_GetSimSerialNumber());
-			
-			return simSerialNumber;
+			return Marshal.PtrToStringAnsi(_em_NativeToolbox_GetSimSerialNumber());
 		}
 
 		/// 
@@ -836,15 +824,11 @@ public class NativeToolboxIOS {
 		/// The sim operator name, e.g Vodafone.
 		/// </returns>
 		public static string GetSimOperatorName() {
-			string simOperatorName = String.Empty;
-			
 			if (Application.platform != RuntimePlatform.IPhonePlayer) {
 				return "";
 			}
 			
-			simOperatorName = Marshal.PtrToStringAnsi(_em_NativeToolbox_GetSimOperatorName());
-			
-			return simOperatorName;
+			return Marshal.PtrToStringAnsi(_em_NativeToolbox_GetSimOperatorName());
 		}
 
 		public static void AcquireWakeLock() {
