@@ -795,11 +795,11 @@ public class NativeToolboxAgent :  MonoBehaviour
                 subject = "";
                     
             if( fileName != null && fileName.Length > 0 )
-                StartCoroutine( yieldShareSceenShot(fileName, subject) );
+                StartCoroutine( yieldShareScreenShot(fileName, subject) );
         }
     }
     
-    IEnumerator yieldShareSceenShot(string fileName, string subject)
+    IEnumerator yieldShareScreenShot(string fileName, string subject)
     {
         yield return new WaitForEndOfFrame();
         
@@ -836,11 +836,11 @@ public class NativeToolboxAgent :  MonoBehaviour
                 fileName = fileName.Trim();
                 
             if( fileName != null && fileName.Length > 0 )
-                StartCoroutine( yieldCaptureSceenShot(fileName) );
+                StartCoroutine( yieldCaptureScreenShot(fileName) );
         }
     }
     
-    IEnumerator yieldCaptureSceenShot(string fileName)
+    IEnumerator yieldCaptureScreenShot(string fileName)
     {
         yield return new WaitForEndOfFrame();
         
